@@ -5,11 +5,16 @@ using UnityEngine.UI;
 
 
 /// <summary>
-/// The banner and interstitial location IDs set here are placeholders; ADService assigns IDs
-/// through this class before calling initBanner and initInterstitial.
+/// ADService assigns the banner and interstitial location IDs through this class before calling
+/// initBanner and initInterstitial.
 /// </summary>
 public class ADGWrapper : MonoBehaviour
 {
+    public static string IOSLocationID;
+    public static string AndroidLocationID;
+    public static string IOSInterLocationID;
+    public static string AndroidInterLocationID;
+
     Text ui;
 
     void Awake()
@@ -31,8 +36,8 @@ public class ADGWrapper : MonoBehaviour
 
     public static void initBanner()
     {
-        ADGUnitySDK.IOSLocationID = "YOUR_IOS_LOCATION_ID";
-        ADGUnitySDK.AndroidLocationID = "YOUR_ANDROID_LOCATION_ID";
+        ADGUnitySDK.IOSLocationID = IOSLocationID;
+        ADGUnitySDK.AndroidLocationID = AndroidLocationID;
         ADGUnitySDK.AdType = "SP";
         ADGUnitySDK.X = 0.0f;
         ADGUnitySDK.Y = 0.0f;
@@ -62,8 +67,8 @@ public class ADGWrapper : MonoBehaviour
 
     public static void initInterstitial()
     {
-        ADGUnitySDK.IOSInterLocationID = "YOUR_INTER_LOCATION_ID";
-        ADGUnitySDK.AndroidInterLocationID = "YOUR_INTER_LOCATION_ID";
+        ADGUnitySDK.IOSInterLocationID = IOSInterLocationID;
+        ADGUnitySDK.AndroidInterLocationID = AndroidInterLocationID;
         ADGUnitySDK.BackgroundType = 3;
         /**
 		 0 常時表示有効にれる
@@ -93,6 +98,11 @@ public class ADGWrapper : MonoBehaviour
     public static void showInterstitial()
     {
         ADGUnitySDK.showInterADG();
+    }
+
+    public static void hide()
+    {
+        ADGUnitySDK.hideADG();
     }
 
 

@@ -122,12 +122,12 @@ public class Anago : MonoBehaviour
 
     private bool _check()
     {
-        if (GameService.state != GameService.STATE.ANIMATING)
+        if (GameService.state != GameService.STATE.NONE)
         {
             return false;
         }
 
-        if (GameService.layout_state != GameService.LAYOUT_STATE.NORMAL)
+        if (GameService.layout_state != GameService.LAYOUT_STATE.NONE)
         {
             return false;
         }

@@ -20,8 +20,8 @@ public class DialogManager : MonoBehaviour
 		public Sprite sprite;
 	}
 
-	public static string OK = "OK";
-	public static string CANCEL = "CANCEL";
+	public const string OK = "OK";
+	public const string CANCEL = "CANCEL";
 	public static int CANCEL_INDEX = 1;
 
 	private GameObject prefab;

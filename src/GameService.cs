@@ -190,7 +190,7 @@ public class GameService : SingletonMonoBehaviour<GameService>
 		Tack.SingletonMonoBehaviour<ADService>.Instance.useFullscreen (ADService.TYPE.IMOBILE);
 		Tack.SingletonMonoBehaviour<ADService>.Instance.useMovie (ADService.TYPE.UNITY_ADS);
 		// The secondary movie network is set up only on iOS.
-		if (Platform.isIos ()) {
+		if (GameUtil.isIOS ()) {
 			Tack.SingletonMonoBehaviour<ADService>.Instance.useMovieSecondary (ADService.TYPE.MAIO);
 		}
 		if (accountingModel.isHideAds ()) {

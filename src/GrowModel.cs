@@ -490,7 +490,7 @@ public class GrowModel : MonoBehaviour {
 	private void _notify()
 	{
 		// Callers still save values when not running; only the "onGrow" broadcast is suppressed.
-		if ( GameService.state != GameService.State.RUNNING )
+		if ( GameService.state != GameService.STATE.NONE )
 			return;
 		
 		NotificationCenter.DefaultCenter.PostNotification(this, "onGrow" );

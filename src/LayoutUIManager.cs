@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.UI;
 using UnityEngine.UI;
 
 public class LayoutUIManager : MonoBehaviour

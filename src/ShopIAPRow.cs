@@ -68,7 +68,7 @@ public class ShopIAPRow : MonoBehaviour{
 		nameText.text = p.metadata.localizedTitle;
 		// On iOS the localized title is used when present, with a string-table name as fallback;
 		// on Android the localized description is shown as the name.
-		if (Platform.isIos ()) 
+		if (GameUtil.isIOS ()) 
 		{
 			nameText.text = StringManager.Instance.get ("STARTER_PACK_NAME");
 			if (!string.IsNullOrEmpty (p.metadata.localizedTitle)) 
@@ -76,7 +76,7 @@ public class ShopIAPRow : MonoBehaviour{
 				nameText.text = p.metadata.localizedTitle;
 			}
 		} 
-		else if (Platform.isAndroid ()) 
+		else if (GameUtil.isAndroid ()) 
 		{
 			nameText.text = p.metadata.localizedDescription;
 		}

@@ -16,10 +16,10 @@ public class TreasureManager : MonoBehaviour {
 	}
 
 	void _check(){
-		if( GameService.state != GalleroDefine.GAME_STATE.ONGOING ){
+		if( GameService.state != GameService.STATE.NONE ){
 			return;
 		}
-		if( GameService.layout_state != GalleroDefine.LAYOUT_STATE.NORMAL ){
+		if( GameService.layout_state != GameService.LAYOUT_STATE.NONE ){
 			return;
 		}
 

@@ -14,11 +14,11 @@ namespace ObroLin
         public AppLovinSetting.Account getAccount()
         {
         	//ビルド環境に依存する
-            if (Tack.Platform.isIos())
+            if (GameUtil.isIOS())
             {
                 return IOS_ACCOUNT;
             }
-            else if (Tack.Platform.isAndroid())
+            else if (GameUtil.isAndroid())
             {
                 return AN_ACCOUNT;
             }

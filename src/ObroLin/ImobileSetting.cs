@@ -25,7 +25,7 @@ namespace ObroLin
 
         public BannerAccount getBannerAccount()
         {
-            if (Tack.Platform.isIos())
+            if (GameUtil.isIOS())
             {
                 return IOS_BANNER;
             }
@@ -34,7 +34,7 @@ namespace ObroLin
 
         public FullscreenInterstitialAccount getFullscreenAccount()
         {
-            if (Tack.Platform.isIos())
+            if (GameUtil.isIOS())
             {
                 return IOS_FULLSCREEN;
             }
@@ -43,7 +43,7 @@ namespace ObroLin
 
         public InterstitialAccount getInterstitialAccount()
         {
-            if (Tack.Platform.isIos())
+            if (GameUtil.isIOS())
             {
                 return IOS_INTERSTITIAL;
             }
@@ -52,7 +52,7 @@ namespace ObroLin
 
         public PopupAccount getPopupAccount()
         {
-            if (Tack.Platform.isIos())
+            if (GameUtil.isIOS())
             {
                 return IOS_POPUP;
             }

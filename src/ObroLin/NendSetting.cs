@@ -19,7 +19,7 @@ namespace ObroLin
 
         public InterstitialAccount getInterstitialAccount()
         {
-            if (Tack.Platform.isIos())
+            if (GameUtil.isIOS())
             {
                 return IOS_INTERSTITIAL;
             }

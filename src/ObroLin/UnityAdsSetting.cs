@@ -12,11 +12,11 @@ namespace ObroLin
         /// </summary>
         public string getId()
         {
-            if (Tack.Platform.isIos())
+            if (GameUtil.isIOS())
             {
                 return movieAccount.IOS_ID;
             }
-            else if (Tack.Platform.isAndroid())
+            else if (GameUtil.isAndroid())
             {
                 return movieAccount.AN_ID;
             }

@@ -8,6 +8,10 @@ namespace Tack
 
 		public static T Instance {
 			get {
+				// The component already in the scene is taken before a new one is created.
+				if (SingletonMonoBehaviour<T>.instance == null) {
+					SingletonMonoBehaviour<T>.instance = FindObjectOfType<T> ();
+				}
 				if (SingletonMonoBehaviour<T>.instance == null) {
 					GameObject obj = new GameObject (typeof(T).ToString ());
 					SingletonMonoBehaviour<T>.instance =  obj.AddComponent<T> ();

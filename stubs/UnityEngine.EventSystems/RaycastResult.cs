@@ -1,0 +1,8 @@
+// Stand-in for Unity's RaycastResult.
+namespace UnityEngine.EventSystems
+{
+	public struct RaycastResult
+	{
+		public GameObject gameObject;
+	}
+}

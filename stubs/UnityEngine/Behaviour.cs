@@ -1,0 +1,9 @@
+// Stand-in for Unity's Behaviour: a component that can be enabled and disabled.
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
+	}
+}

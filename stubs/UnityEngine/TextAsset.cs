@@ -1,0 +1,13 @@
+// Stand-in for Unity's TextAsset.
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public string text { get; private set; }
+
+		public TextAsset(string text)
+		{
+			this.text = text;
+		}
+	}
+}
