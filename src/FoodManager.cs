@@ -76,6 +76,7 @@ public class FoodManager : MonoBehaviour
 			// across 99, not for every food while already full.
 			var is_decrement = growModel.param.fullness < 99f;
 			growModel.attachFullness (food.param.value);
+			SaveWrapper.setBool (KeyDefine.TUTO_FIRST_FULLNESS, true); // 初回ごはん
 			// 99→100になったか
 			if (is_decrement) {
 				if (growModel.param.fullness >= 99f) {

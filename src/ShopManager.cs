@@ -78,6 +78,7 @@ public class ShopManager : MonoBehaviour
 		if (type == MasterService.TYPE.DECORATION)
 		{
 			// Only decorations broadcast onGetGoods.
+			SaveWrapper.setBool(KeyDefine.TUTO_FIRST_GET_GOODS, true);
 			_notifyGetGoods();
 		}
 		return true;
