@@ -69,7 +69,7 @@ public static class Commands
 	public static string screen()
 	{
 		var lines = new List<string>();
-		foreach (var t in _active<Text>().Where(t => _buttonOf(t) == null && t.text != "")) {
+		foreach (var t in _active<Text>().Where(t => !(t.name == "Text" && _buttonOf(t) != null) && t.text != "")) {
 			lines.Add("text   " + _path(t.transform) + ": " + t.text);
 		}
 		foreach (var b in _active<Button>()) {
@@ -120,8 +120,11 @@ public static class Commands
 
 	private static string _label(Button b)
 	{
-		var t = b.transform.FindChild("Text");
-		return t != null ? t.GetComponent<Text>().text : "";
+		foreach (var child in new[] { "Text", "NameText" }) {
+			var t = b.transform.FindChild(child);
+			if (t != null && t.GetComponent<Text>().text != "") return t.GetComponent<Text>().text;
+		}
+		return "";
 	}
 
 	private static string _path(Transform t)

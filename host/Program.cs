@@ -21,7 +21,7 @@ public static class Program
 			default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 			}
 		}
-		MainScene.load(data, platform, language, Environment.TickCount);
+		MainScene.load(data, platform, language, 0);
 		Player.wait(1f);
 		string line;
 		while (!Player.quitRequested && (line = Console.ReadLine()) != null) {

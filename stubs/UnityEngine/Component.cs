@@ -9,6 +9,7 @@ namespace UnityEngine
 		internal bool _awoken;
 
 		public GameObject gameObject { get { return _gameObject; } }
+		public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
 		public Transform transform { get { return _gameObject.transform; } }
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 

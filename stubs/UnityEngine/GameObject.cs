@@ -70,7 +70,6 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
 			c._gameObject = this;
-			c.name = name;
 			_components.Add(c);
 			Player._components.Add(c);
 			if (wake) Player._awakeIfReady(c);

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name { get; set; }
+		public virtual string name { get; set; }
 		internal bool _destroyed;
 
 		public static bool operator ==(Object a, Object b)
