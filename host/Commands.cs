@@ -28,6 +28,7 @@ public static class Commands
 			break;
 		case "key":
 			Player.holdKey(Enum.Parse<KeyCode>(words[1]));
+			Player.step();
 			break;
 		case "type":
 			var field = _active<InputField>().LastOrDefault(f => f.name == words[1] || _path(f.transform).EndsWith(words[1]));
