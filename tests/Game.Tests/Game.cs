@@ -10,6 +10,8 @@ public class Game
 	{
 		Player.output = null;
 		MainScene.load(data, platform, language, seed);
+		// A fresh launch: the one static the scripts never reset starts at its default.
+		GameService.changeLayoutState(GameService.LAYOUT_STATE.NONE);
 		if (before != null) before(this);
 		Player.wait(1f);
 		return this;
