@@ -286,17 +286,21 @@ public static class MainScene
 		});
 	}
 
-	/// <summary>Every network's setting, with made-up IDs.</summary>
+	/// <summary>Every network's setting, with made-up IDs (AppLovin keeps its accounts in private fields, which a scene does not set).</summary>
 	private static GameObject _adSettingPrefab()
 	{
 		var banner = Player.prefab(() => _object("NendAdBanner", null, typeof(NendUnityPlugin.AD.NendAdBanner)));
 		return Player.prefab(() => {
-			var go = _object("ADSetting", null, typeof(NendSetting), typeof(ImobileSetting), typeof(UnityAdsSetting), typeof(MaioSetting), typeof(ADGSetting));
+			var go = _object("ADSetting", null, typeof(NendSetting), typeof(ImobileSetting), typeof(UnityAdsSetting), typeof(MaioSetting), typeof(ADGSetting), typeof(AppLovinSetting));
 			var nend = go.GetComponent<NendSetting>();
 			nend.BANNER_PREFAB = banner;
 			nend.IOS_INTERSTITIAL = new NendSetting.InterstitialAccount { API_KEY = "nend-ios-key", SPOT_ID = "nend-ios-spot" };
 			nend.AN_INTERSTITIAL = new NendSetting.InterstitialAccount { API_KEY = "nend-an-key", SPOT_ID = "nend-an-spot" };
 			var imobile = go.GetComponent<ImobileSetting>();
+			imobile.IOS_BANNER = new ImobileSetting.BannerAccount { PARTNER_ID = "p1", MEDIA_ID = "m1", SPOT_ID = "imobile-ios-banner" };
+			imobile.AN_BANNER = new ImobileSetting.BannerAccount { PARTNER_ID = "p2", MEDIA_ID = "m2", SPOT_ID = "imobile-an-banner" };
+			imobile.IOS_INTERSTITIAL = new ImobileSetting.InterstitialAccount { PARTNER_ID = "p1", MEDIA_ID = "m1", SPOT_ID = "imobile-ios-inter" };
+			imobile.AN_INTERSTITIAL = new ImobileSetting.InterstitialAccount { PARTNER_ID = "p2", MEDIA_ID = "m2", SPOT_ID = "imobile-an-inter" };
 			imobile.IOS_FULLSCREEN = new ImobileSetting.FullscreenInterstitialAccount { PARTNER_ID = "p1", MEDIA_ID = "m1", SPOT_ID = "imobile-ios-fullscreen" };
 			imobile.AN_FULLSCREEN = new ImobileSetting.FullscreenInterstitialAccount { PARTNER_ID = "p2", MEDIA_ID = "m2", SPOT_ID = "imobile-an-fullscreen" };
 			imobile.IOS_POPUP = new ImobileSetting.PopupAccount { PARTNER_ID = "p1", MEDIA_ID = "m1", SPOT_ID = "imobile-ios-popup" };
