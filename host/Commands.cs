@@ -58,10 +58,10 @@ public static class Commands
 		}
 	}
 
-	/// <summary>The active Button whose name, path or label is NAME; the newest when several are.</summary>
+	/// <summary>The active Button whose name, path or label is NAME, or whose row's NameText and name are ROW/NAME; the newest when several are.</summary>
 	public static Button findButton(string name)
 	{
-		var button = _active<Button>().LastOrDefault(b => b.name == name || _path(b.transform).EndsWith("/" + name) || _label(b) == name);
+		var button = _active<Button>().LastOrDefault(b => b.name == name || ("/" + _path(b.transform)).EndsWith("/" + name) || _label(b) == name || _row(b) + "/" + b.name == name);
 		if (button == null) throw new ArgumentException("no button " + name);
 		return button;
 	}
@@ -126,6 +126,13 @@ public static class Commands
 			if (t != null && t.GetComponent<Text>().text != "") return t.GetComponent<Text>().text;
 		}
 		return "";
+	}
+
+	// A list row's button is named by the row's NameText beside it.
+	private static string _row(Button b)
+	{
+		var name_text = b.transform.parent != null ? b.transform.parent.FindChild("NameText") : null;
+		return name_text != null ? name_text.GetComponent<Text>().text : "";
 	}
 
 	private static string _path(Transform t)

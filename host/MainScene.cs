@@ -286,7 +286,7 @@ public static class MainScene
 		});
 	}
 
-	/// <summary>Every network's setting, with made-up IDs (AppLovin keeps its accounts in private fields, which a scene does not set).</summary>
+	/// <summary>Every network's setting, with made-up IDs.</summary>
 	private static GameObject _adSettingPrefab()
 	{
 		var banner = Player.prefab(() => _object("NendAdBanner", null, typeof(NendUnityPlugin.AD.NendAdBanner)));
@@ -312,6 +312,9 @@ public static class MainScene
 			var adg = go.GetComponent<ADGSetting>();
 			adg.BANNER = new ADGSetting.BannerAccount { IOS_ID = "adg-ios-banner", AN_ID = "adg-an-banner" };
 			adg.INTERSTITIAL = new ADGSetting.InterstitialAccount { IOS_ID = "adg-ios-inter", AN_ID = "adg-an-inter" };
+			var applovin = go.GetComponent<AppLovinSetting>();
+			applovin.IOS_ACCOUNT = new AppLovinSetting.Account { SDK_KEY = "applovin-ios-key" };
+			applovin.AN_ACCOUNT = new AppLovinSetting.Account { SDK_KEY = "applovin-an-key" };
 			return go;
 		});
 	}

@@ -393,7 +393,6 @@ public class GrowUIManager : MonoBehaviour {
 			}
 			else if(s == privacy_str){
 				_privacyPolicy();
-				GameService.changeState(GameService.STATE.NONE);
 			}
 			else if(s == quit_str){
 				gameService.appQuit();

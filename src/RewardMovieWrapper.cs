@@ -29,8 +29,8 @@ public class RewardMovieWrapper : MonoBehaviour {
 		GrowModel growModel = Object.FindObjectOfType<GrowModel> ();
 		int limit_day = 30;
 
-		// Pets aged 30 days or less always get the first ad type.
-		if (growModel.getLifeDays () <= limit_day) {
+		// Pets aged 30 days or less, and platforms without the secondary network, always get the first ad type.
+		if (growModel.getLifeDays () <= limit_day || !GameUtil.isIOS ()) {
 			return ObroLin.ADService.TYPE.UNITY_ADS;
 		} 
 

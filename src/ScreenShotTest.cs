@@ -19,10 +19,11 @@ public class ScreenShotTest : MonoBehaviour {
 	/// </summary>
 	IEnumerator _takeStart(){
 		id++;
+		var touch_id = id;
 		var count = 0;
 		while(true){
 			count++;
-			var name = id + "_" + count;
+			var name = touch_id + "_" + count;
 
 			Application.CaptureScreenshot ("screenShot"+name+".png");
 			yield return new WaitForSeconds (0.1f);

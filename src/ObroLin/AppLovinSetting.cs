@@ -4,8 +4,8 @@ namespace ObroLin
 {
     public class AppLovinSetting : MonoBehaviour
     {
-        AppLovinSetting.Account IOS_ACCOUNT;
-        AppLovinSetting.Account AN_ACCOUNT;
+        public AppLovinSetting.Account IOS_ACCOUNT;
+        public AppLovinSetting.Account AN_ACCOUNT;
 
         /// <summary>
         /// Picks the account by build platform. Returns null on platforms that are neither iOS nor

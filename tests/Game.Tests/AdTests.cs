@@ -95,15 +95,17 @@ public class AdTests
 	[Fact]
 	public void rewardMovieNetworkFollowsThePetsAge()
 	{
-		int[] plays(int days)
+		int[] plays(int days, RuntimePlatform platform = RuntimePlatform.IPhonePlayer)
 		{
-			bornAgo(days * 24 - 1, RuntimePlatform.IPhonePlayer, seed: 3);
+			bornAgo(days * 24 - 1, platform, seed: 3);
 			for (int i = 0; i < 20; i++) RewardMovieWrapper.playMovieByGrowUIButton();
 			return new[] { count("[Unity Ads] movie played"), count("[maio] movie played") };
 		}
 		Assert.Equal(new[] { 20, 0 }, plays(30));
 		var old = plays(31);
 		Assert.True(old[0] > 0 && old[1] > 0 && old[0] + old[1] == 20);
+		// Android sets up no secondary network.
+		Assert.Equal(new[] { 20, 0 }, plays(31, RuntimePlatform.Android));
 	}
 
 	[Fact]
@@ -113,7 +115,8 @@ public class AdTests
 		AppLovinWrapper.showInterstisial();
 		AppLovinWrapper.showRewardMovie();
 		Assert.False(Game.printed("[AppLovin]"));
-		AppLovinWrapper.account = new AppLovinSetting.Account { SDK_KEY = "key" };
+		AppLovinWrapper.account = Game.find<AppLovinSetting>().getAccount();
+		Assert.Equal("applovin-an-key", AppLovinWrapper.account.SDK_KEY);
 		AppLovinWrapper.init();
 		AppLovinWrapper.showInterstisial();
 		AppLovinWrapper.showRewardMovie();

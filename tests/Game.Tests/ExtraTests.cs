@@ -96,7 +96,9 @@ public class ExtraTests
 			int before = served;
 			ServerNotifyModel.Instance.request(new ServerNotifyModel.Request { api_url = url + "notice", app_id = "x" });
 			var clock = Stopwatch.StartNew();
-			while (catcher.got == null && clock.ElapsedMilliseconds < 5000 && (served == before || clock.ElapsedMilliseconds < 1000)) {
+			Stopwatch since_served = null;
+			while (catcher.got == null && clock.ElapsedMilliseconds < 5000 && (since_served == null || since_served.ElapsedMilliseconds < 1000)) {
+				if (since_served == null && served != before) since_served = Stopwatch.StartNew();
 				Player.step();
 				Thread.Sleep(5);
 			}
@@ -175,8 +177,8 @@ public class ExtraTests
 	{
 		var game = new Game().boot();
 		new GameObject("Shooter").AddComponent<ScreenShotTest>();
-		game.run("tap 2.5 -4.5", "wait 0.25", "tap 2.5 -4.5");
-		foreach (var f in new[] { "1_1", "1_2", "1_3", "2_1" }) Assert.True(File.Exists(Path.Combine(game.data, "screenShot" + f + ".png")), f);
+		game.run("tap 2.5 -4.5", "wait 0.25", "tap 2.5 -4.5", "wait 0.15");
+		foreach (var f in new[] { "1_1", "1_2", "1_3", "1_4", "2_1" }) Assert.True(File.Exists(Path.Combine(game.data, "screenShot" + f + ".png")), f);
 	}
 
 	[Fact]

@@ -106,7 +106,9 @@ public class MenuTests
 		Assert.Equal(se, count("[Audio] se"));
 		Assert.NotNull(Commands.findButton("BGM ON"));
 		Assert.NotNull(Commands.findButton("SE ON"));
-		g.run("click CANCEL", "wait 1", "click ConfigButton", "click Privacy Policy", "wait 1", "click OK", "wait 1");
+		g.run("click CANCEL", "wait 1", "click ConfigButton", "click Privacy Policy", "wait 1", "click FoodButton");
+		Assert.Equal(0, Game.find<FoodManager>().getFoodCount()); // refused behind the privacy dialog
+		g.run("click OK", "wait 1");
 		Assert.True(Game.printed("[OpenURL] https://policy.example/policy.php?lang=English"));
 		g.run("click ConfigButton", "click Quit App", "wait 1");
 		Assert.Contains("Quit the game?", Commands.screen());

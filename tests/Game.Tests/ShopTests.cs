@@ -101,7 +101,7 @@ public class ShopTests
 		StandardPurchasingModule.approvePurchases = true;
 		clickRow("Point500", "BuyButton");
 		Assert.Equal("510 pt", points());
-		clickRow("StarterPack", "BuyButton");
+		g.run("click StarterPack/BuyButton");
 		Assert.True(Game.find<AccountingModel>().isHideAds());
 		Assert.True(Game.printed("[nend] banner hidden"));
 		Assert.Equal(StringManager.Instance.get("UI_IAP_PURCHACED"), UnityEngine.Object.FindObjectsOfType<Text>()
@@ -112,6 +112,8 @@ public class ShopTests
 		g.run("click RestoreButton");
 		Assert.True(SaveWrapper.getBool("is_startar_unlocked"));
 		Assert.Equal("510 pt", points());
+		g.run("click IAPCanvas/View/HeadContainer/BackButton");
+		Assert.DoesNotContain("IAPCanvas", Commands.screen());
 
 		// ads stay off after a restart
 		g.restart();
