@@ -18,8 +18,7 @@ public class LayoutTests
 		// each bought decoration is placed at (0, 2), in front of the others
 		foreach (var item in new[] { "Seaweed", "Coral", "Kelp" }) {
 			g.run("click ShopButton");
-			ShopTests.clickRow("Plants");
-			ShopTests.clickRow(item, "BuyButton");
+			g.run("click Plants", "click " + item + "/BuyButton");
 		}
 		Assert.Equal(3, deco("Kelp").sortingOrder);
 

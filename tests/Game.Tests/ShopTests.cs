@@ -6,13 +6,6 @@ using Xunit;
 
 public class ShopTests
 {
-	/// <summary>Clicks the shop row whose text reads rowText, or its child button.</summary>
-	internal static void clickRow(string rowText, string button = null)
-	{
-		var row = UnityEngine.Object.FindObjectsOfType<Text>().Last(t => t.text == rowText).transform.parent;
-		Player.click((button == null ? row : row.FindChild(button)).GetComponent<Button>());
-	}
-
 	static string dialogMessage()
 	{
 		var dialog = Game.find<DialogUI>();
@@ -36,7 +29,7 @@ public class ShopTests
 
 		// each category lists its masters
 		for (int i = 0; i < menus.Count; i++) {
-			clickRow(menus[i]["english_name"]);
+			g.run("click " + menus[i]["english_name"]);
 			var expected = MasterService.Instance.getItemMasterListFromType((MasterService.TYPE)menus[i]["type"].AsInt, menus[i]["deco_type"]);
 			var rows = GameObject.FindGameObjectsWithTag("ItemRow").Select(r => r.transform.FindChild("NameText").GetComponent<Text>().text);
 			Assert.Equal(expected.Select(m => m["prefab_name"].Value), rows);
@@ -44,43 +37,33 @@ public class ShopTests
 		}
 
 		// a second background replaces the first
-		clickRow("Backgrounds");
-		clickRow("CoralReef", "BuyButton");
-		g.run("wait 0.1");
+		g.run("click Backgrounds", "click CoralReef/BuyButton", "wait 0.1");
 		Assert.Equal("30 pt", points());
 		Assert.NotNull(GameObject.Find("CoralReef(Clone)"));
 		Assert.Null(GameObject.Find("BlueSea(Clone)"));
 
 		// music: bought plays, removed from its row stops, placed again plays
-		g.run("click ShopButton");
-		clickRow("Music");
-		clickRow("WaveWaltz", "BuyButton");
+		g.run("click ShopButton", "click Music", "click WaveWaltz/BuyButton");
 		Assert.Equal(1, plays("WaveWaltz"));
 		Assert.Contains("38.5% (5/13)", Game.text("MenuCanvas/View/HeadContainer/HeaderText"));
 		for (int i = 0; i < 2; i++) {
-			g.run("click ShopButton");
-			clickRow("Music");
-			clickRow("WaveWaltz", "LayoutButton");
+			g.run("click ShopButton", "click Music", "click WaveWaltz/LayoutButton");
 		}
 		Assert.True(Game.printed("[Audio] stop Sounds/WaveWaltz"));
 		Assert.Equal(2, plays("WaveWaltz"));
 		Assert.Equal("10 pt", points());
 
 		// at max count the points are not even checked: no dialog, nothing spent
-		g.run("click ShopButton");
-		clickRow("Backgrounds");
-		clickRow("CoralReef", "BuyButton");
+		g.run("click ShopButton", "click Backgrounds", "click CoralReef/BuyButton");
 		Assert.Null(dialogMessage());
 		Assert.Equal(1, Game.find<UserItemModel>().getCountItemFromMaster(402));
 
 		// too few points: the shortage dialog, offline its hint text
-		g.run("click HeadContainer/BackButton");
-		clickRow("Lights");
-		clickRow("Moonlight", "BuyButton");
+		g.run("click HeadContainer/BackButton", "click Lights", "click Moonlight/BuyButton");
 		Assert.Equal(StringManager.Instance.get("POINT_SHORTAGE_MESSAGE"), dialogMessage());
 		g.run("click CANCEL", "wait 1");
 		Application.internetReachability = NetworkReachability.NotReachable;
-		clickRow("Moonlight", "BuyButton");
+		g.run("click Moonlight/BuyButton");
 		Assert.Equal(StringManager.Instance.get("POINT_HOWTOGET_MESSAGE"), dialogMessage());
 		Assert.Equal("10 pt", points());
 		Assert.Equal(0, Game.find<UserItemModel>().getCountItemFromMaster(201));
@@ -95,11 +78,11 @@ public class ShopTests
 		Assert.Equal(new[] { "StarterPack", "Point100", "Point500", "Point1200", "Point3000" }, rows);
 
 		// the store answers unpaid
-		clickRow("Point100", "BuyButton");
+		g.run("click Point100/BuyButton");
 		Assert.Equal("10 pt", points());
 
 		StandardPurchasingModule.approvePurchases = true;
-		clickRow("Point500", "BuyButton");
+		g.run("click Point500/BuyButton");
 		Assert.Equal("510 pt", points());
 		g.run("click StarterPack/BuyButton");
 		Assert.True(Game.find<AccountingModel>().isHideAds());
