@@ -15,10 +15,10 @@ public class GestureManager : MonoBehaviour
 		DOUBLE
 	}
 	/// <summary>
-	/// The second tap must land on the same collider within 0.05 s of the first; otherwise the
+	/// The second tap must land on the same collider within 0.3 s of the first; otherwise the
 	/// first is sent as SINGLE.
 	/// </summary>
-	private float DOUBLE_CHECK_TIME = 0.05f;
+	private float DOUBLE_CHECK_TIME = 0.3f;
 
 	private int tap_count = 0;
 	private float tap_sec = 0;

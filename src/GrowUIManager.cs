@@ -191,9 +191,10 @@ public class GrowUIManager : MonoBehaviour {
 					dialogManager.add(p2);
 
 					// The reward time is saved only after a successful ad; _renderButtonView reads
-					// it to hide the ad button until the interval has passed.
+					// it to hide the ad button at once and until the interval has passed.
 					string now = DateUtil.toBinaryStr (DateUtil.getNow());
 	 				SaveWrapper.setString(KeyDefine.LAST_REWARD_VIDEO_DATE, now);
+					_renderButtonView();
 				}
 			});
 		};

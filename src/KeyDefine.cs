@@ -19,7 +19,7 @@ public class KeyDefine : MonoBehaviour {
 	// 満腹度減少	Modify = 補正
 	public static readonly string FULLNESS_MODIFIED_KEY = "grow_fullness_modified_key";
 	// 綺麗度減少	Modify = 補正
-	public static readonly string CLEANESS_MODIFIED_KEY = "grow_fullness_modified_key";
+	public static readonly string CLEANESS_MODIFIED_KEY = "grow_cleaness_modified_key";
 	// サイズ
 	public static readonly string SIZE_KEY            = "grow_size_key";
 	public static readonly string POINT_KEY           = "point_key";

@@ -125,13 +125,13 @@ public class LayoutManager : MonoBehaviour
         LayoutObject front = null;
         LayoutObject back = null;
         // After this loop back is the last object below the target in sorted order and front is
-        // the last object above it, which is the frontmost one, not the nearest.
+        // the first object above it, so both are its nearest neighbours.
         foreach (var o in objects)
         {
             if (o.gameObject == target) continue;
             var layoutObject = o.gameObject.GetComponent<LayoutObject>();
             if (layoutObject.sortingOrder < targetLayoutObject.sortingOrder) back = layoutObject;
-            if (layoutObject.sortingOrder > targetLayoutObject.sortingOrder) front = layoutObject;
+            if (layoutObject.sortingOrder > targetLayoutObject.sortingOrder && front == null) front = layoutObject;
         }
         int sortingOrder = targetLayoutObject.sortingOrder;
         switch (type)

@@ -107,7 +107,7 @@ public class LayoutObject : MonoBehaviour {
             focusInst.transform.SetParent(transform, false);
         }
         spriteRenderer.color = Color.white;
-        // The yoyo tween loops forever until _blur pauses it.
+        // The yoyo tween loops forever until _blur kills it.
         spriteRenderer.DOColor(Color.gray, 1f).SetLoops(-1, LoopType.Yoyo);
     }
 
@@ -120,9 +120,9 @@ public class LayoutObject : MonoBehaviour {
         {
             Destroy(focusInst);
         }
-        // The tween is paused, not killed, so the color stays where it stopped until the next
+        // The tween is killed, so the color stays where it stopped until the next
         // setOrderBlurColor or _focus.
-        spriteRenderer.DOPause();
+        spriteRenderer.DOKill();
     }
 
     void OnMouseDown()

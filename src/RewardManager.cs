@@ -19,7 +19,7 @@ public class RewardManager : MonoBehaviour {
 	public bool canPictureReward()
 	{
 		bool is_ok = false;
-		float intervalSec = Define.VIDEO_REWARD_INTERVAL_HOUR * 60 * 60;
+		float intervalSec = Define.SHARE_REWARD_INTERVAL_HOUR * 60 * 60;
 		var date_str = SaveWrapper.getString (KeyDefine.LAST_REAWRD_SHARE_DATE);
 
 		// 一度も共有報酬を受け取ったことがない場合

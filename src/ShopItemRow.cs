@@ -213,21 +213,21 @@ public class ShopItemRow : MonoBehaviour
 
 
 		imageSprite.sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height) , Vector2.zero);
-		// Rows are recreated per list. The star stays at its prefab default when owned and is made
-		// transparent otherwise.
+		// The star is opaque when owned and transparent otherwise.
 		if (have_count > 0) {
 			Texture2D starTexture = Resources.Load("Sprite/star") as Texture2D;
 			starSprite.sprite = Sprite.Create(starTexture, new Rect(0f, 0f, starTexture.width, starTexture.height) , Vector2.zero);
+			starSprite.color = new Color(1f,1f,1f,1f);
 
 		} else {
 			starSprite.color = new Color(1f,1f,1f,0f);
 		}
 
-		// Only the presence of the key matters, not its value. Each _render call multiplies the
-		// scale by 0.6 again, so repeated add or change notifications shrink the icon further.
+		// Only the presence of the key matters, not its value. The scale is set, not multiplied, so
+		// a re-render keeps the icon at 0.6.
 		if (rowData["is_small_icon"] != null)
 		{
-			imageObj.transform.localScale = new Vector3(imageObj.transform.localScale.x * 0.6f, imageObj.transform.localScale.y * 0.6f, imageObj.transform.localScale.z);
+			imageObj.transform.localScale = new Vector3(0.6f, 0.6f, imageObj.transform.localScale.z);
 		}
 
 		nameText.text = GameService.Instance.isLangJa ? rowData["name"].Value : rowData["prefab_name"].Value;

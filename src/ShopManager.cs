@@ -133,10 +133,9 @@ public class ShopManager : MonoBehaviour
 		JSONNode itemMasterList =  MasterService.Instance.getItemMasterList();
 		UserItemModel userItemModel = GameObject.Find("UserItemModel").GetComponent<UserItemModel>();
 
-		// Both counters start at 1, so the result is never 0/0. For example, with 10 masters and 4
-		// owned the text reads 45.5% (5/11).
-		int need = 1;
-		int have = 1;
+		// For example, with 10 masters and 4 owned the text reads 40% (4/10).
+		int need = 0;
+		int have = 0;
 
 		for (int i = 0, lenI = itemMasterList.Count; i < lenI; i++)
 		{

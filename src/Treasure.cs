@@ -76,9 +76,11 @@ public class Treasure : MonoBehaviour {
 
 	void _movie (){
 		ObroLin.ADService.Instance.playMovie((res)=>{
-			// If the ad fails or is skipped the chest stays, but has_taped blocks reopening it.
+			// If the ad fails or is skipped the chest stays and can be tapped again.
 			if( res ){
 				_open();
+			}else{
+				has_taped = false;
 			}
 		});
 	}

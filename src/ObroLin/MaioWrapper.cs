@@ -26,9 +26,9 @@ namespace ObroLin
 
             Maio.OnFinishedAd += delegate(string zoneId, int playtime, bool skipped, string rewardParam)
             {
-                // Always reports true, even when the ad was skipped. Only the most recent callback
-                // stored by play is called.
-                if (_c != null) { _c(true); }
+                // A skipped ad reports false. Only the most recent callback stored by play is
+                // called.
+                if (_c != null) { _c(!skipped); }
             };
 
             string mediaId = account.MEDIA_ID;

@@ -60,10 +60,10 @@ namespace DG.Tweening
 				target.anchoredPosition.x, _snap(Mathf.Lerp(from, end, t), snapping)));
 		}
 
-		/// <summary>Pauses the running tweens of this target; returns how many.</summary>
-		public static int DOPause(this SpriteRenderer target)
+		/// <summary>Stops the tweens of this target for good; returns how many.</summary>
+		public static int DOKill(this SpriteRenderer target)
 		{
-			return Tweener._pause(target);
+			return Tweener._kill(target);
 		}
 
 		private static float _snap(float v, bool snapping)

@@ -1,6 +1,6 @@
 // Stand-in for DOTween's Tweener: a tween that runs on the player's frames, interpolating (linearly,
-// whatever the ease) from the value at its creation to its end value, looping, pausing, and dying
-// silently when its target is destroyed.
+// whatever the ease) from the value at its creation to its end value, looping, and dying silently
+// when it is killed or its target is destroyed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,7 +21,7 @@ namespace DG.Tweening
 		private int _loops = 1;
 		private LoopType _loopType;
 		private Action _onComplete;
-		private bool _paused;
+		private bool _killed;
 
 		static Tweener()
 		{
@@ -60,16 +60,14 @@ namespace DG.Tweening
 			return this;
 		}
 
-		internal static int _pause(UnityEngine.Object target)
+		internal static int _kill(UnityEngine.Object target)
 		{
-			int count = 0;
-			foreach (var t in _alive) {
-				if (ReferenceEquals(t._target, target) && !t._paused) {
-					t._paused = true;
-					count++;
-				}
+			var killed = _alive.FindAll(t => ReferenceEquals(t._target, target));
+			foreach (var t in killed) {
+				t._killed = true;
+				_alive.Remove(t);
 			}
-			return count;
+			return killed.Count;
 		}
 
 		private bool _tick()
@@ -78,7 +76,7 @@ namespace DG.Tweening
 				_alive.Remove(this);
 				return false;
 			}
-			if (_paused) return true;
+			if (_killed) return false;
 			_elapsed += Time.deltaTime;
 			if (_duration <= 0) return _complete();
 			int loops = _loops == 0 ? 1 : _loops;

@@ -29,13 +29,13 @@ public class GrowTests
 	{
 		var g = new Game().boot();
 		Assert.Empty(tickers()); // no size saved before the first boot
-		// closed for a day; the pet is ten days old
+		// fed a day ago, cleaned two days ago; the pet is ten days old
 		SaveWrapper.setString(KeyDefine.FULLNESS_MODIFIED_KEY, past(24));
-		SaveWrapper.setString(KeyDefine.CLEANESS_MODIFIED_KEY, past(24));
+		SaveWrapper.setString(KeyDefine.CLEANESS_MODIFIED_KEY, past(48));
 		SaveWrapper.setString(KeyDefine.LIFETIME_KEY, past(240));
 		g.restart();
 		Assert.Equal("45%", Game.text(FULL)); // 25 a day
-		Assert.Equal("58%", Game.text(CLEAN)); // 12.5 a day
+		Assert.Equal("45%", Game.text(CLEAN)); // 12.5 a day
 		Assert.Equal("11 days", Game.text("Canvas/StatusView/DaysText"));
 		Assert.Equal("Tatsu (100.0cm)", Game.text("Canvas/CommonView/NameText"));
 		Assert.StartsWith("Grew 50", Assert.Single(tickers()));
@@ -145,7 +145,8 @@ public class GrowTests
 		var log = new GameObject("GestureLog").AddComponent<GestureLog>();
 		var animal = GameObject.Find("Animal");
 		var at = animal.transform.position;
-		g.run(tap(at), "wait 0.2", tap(at), tap(at), "wait 0.2", "tap 2.5 -4.8", "wait 0.2");
+		// a double tap at human speed, 0.2 s apart
+		g.run(tap(at), "wait 0.5", tap(at), "wait 0.2", tap(at), "wait 0.5", "tap 2.5 -4.8", "wait 0.2");
 		Assert.Equal(3, log.seen.Count);
 		Assert.Equal(animal, log.seen[0]["gameObject"]);
 		Assert.Equal(GestureManager.TYPE.SINGLE, log.seen[0]["type"]);

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class LayoutTests
@@ -19,6 +20,10 @@ public class LayoutTests
 		foreach (var item in new[] { "Seaweed", "Coral", "Kelp" }) {
 			g.run("click ShopButton");
 			g.run("click Plants", "click " + item + "/BuyButton");
+			// the row re-renders: its star shows and a small icon stays at 0.6
+			var row = GameObject.FindGameObjectsWithTag("ItemRow").Single(r => r.transform.FindChild("NameText").GetComponent<Text>().text == item).transform;
+			Assert.Equal(1f, row.FindChild("StarImage").GetComponent<Image>().color.a);
+			Assert.Equal(item == "Coral" ? 0.6f : 1f, row.FindChild("Image").localScale.x, 3);
 		}
 		Assert.Equal(3, deco("Kelp").sortingOrder);
 
@@ -58,6 +63,11 @@ public class LayoutTests
 		string orders() => string.Join(",", all.Select(o => o.sortingOrder));
 		void sort(int i, string type) => layout.sort(all[i].gameObject, type);
 
+		// Front and Back swap with the nearest neighbour
+		sort(0, "Front");
+		Assert.Equal("2,1,3", orders());
+		sort(0, "Back");
+		Assert.Equal("1,2,3", orders());
 		sort(1, "Front");
 		Assert.Equal("1,3,2", orders());
 		sort(1, "Back");

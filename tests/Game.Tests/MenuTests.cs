@@ -37,7 +37,7 @@ public class MenuTests
 
 	// The share reward's interval, and the badge that shows it from day 2.
 	[Theory]
-	[InlineData(1, false)]
+	[InlineData(7, false)] // past the video interval, not the share one
 	[InlineData(25, true)]
 	public void pictureRewardFollowsTheInterval(double hours, bool rewarded)
 	{
@@ -54,7 +54,9 @@ public class MenuTests
 	[Fact]
 	public void rewardMovieGivesPointsAndHidesTheButton()
 	{
-		new Game().boot().run("click ADButton", "click OK", "wait 1");
+		var g = new Game().boot().run("click ADButton", "click OK");
+		Assert.False(shown("Canvas/ButtonView/ADButton")); // at once, so it can't be pressed again
+		g.run("wait 1");
 		Assert.True(Game.printed("[Unity Ads] movie played"));
 		Assert.Equal(10 + Define.VIDEO_REWARD_POINT + " pt", Game.text(POINTS));
 		Assert.Contains("Got " + Define.VIDEO_REWARD_POINT + " pt!", Commands.screen());

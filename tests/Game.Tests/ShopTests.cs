@@ -25,7 +25,7 @@ public class ShopTests
 		var content = GameObject.Find("MenuCanvas/View/ScrollView/Content").transform;
 		var names = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).name);
 		Assert.Equal(new[] { "IAPRow" }.Concat(Enumerable.Repeat("MenuRow", menus.Count)).Append("OtherAppRow"), names);
-		Assert.Contains("23.1% (3/13)", Game.text("MenuCanvas/View/HeadContainer/HeaderText"));
+		Assert.Contains("16.7% (2/12)", Game.text("MenuCanvas/View/HeadContainer/HeaderText"));
 
 		// each category lists its masters
 		for (int i = 0; i < menus.Count; i++) {
@@ -45,7 +45,7 @@ public class ShopTests
 		// music: bought plays, removed from its row stops, placed again plays
 		g.run("click ShopButton", "click Music", "click WaveWaltz/BuyButton");
 		Assert.Equal(1, plays("WaveWaltz"));
-		Assert.Contains("38.5% (5/13)", Game.text("MenuCanvas/View/HeadContainer/HeaderText"));
+		Assert.Contains("33.3% (4/12)", Game.text("MenuCanvas/View/HeadContainer/HeaderText"));
 		for (int i = 0; i < 2; i++) {
 			g.run("click ShopButton", "click Music", "click WaveWaltz/LayoutButton");
 		}

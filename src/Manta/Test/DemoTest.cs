@@ -30,12 +30,13 @@ namespace Manta.Test
 			_spriteList.Add (_spriteRenderer.sprite);
 			int SPRITE_INDEX_DIFF = 20;
 			// One sprite is recorded per frame. With 41 entries, the first copy shows entry 21 (20
-			// frames back) and the second shows entry 1 (40 frames back).
+			// frames back) and the second shows entry 1 (40 frames back), which is then dropped.
 			if (_spriteList.Count > SPRITE_INDEX_DIFF) {
 				_manta01SpriteRenderer.sprite = _spriteList [_spriteList.Count - SPRITE_INDEX_DIFF];
 			}
 			if (_spriteList.Count > SPRITE_INDEX_DIFF * 2) {
 				_manta02SpriteRenderer.sprite = _spriteList [_spriteList.Count - SPRITE_INDEX_DIFF * 2];
+				_spriteList.RemoveAt (0);
 			}
 
 			if (Input.GetMouseButtonDown (0)) {
